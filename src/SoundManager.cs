@@ -161,3 +161,5 @@ public class SoundManager :MonoBehaviour {
 		}
 	}
 }
+
+public enum Fade { In, Out }
