@@ -33,9 +33,9 @@ public class Item : MonoBehaviour {
 		thisTransform.position = pos;
 		thisTransform.gameObject.SetActive(true);
 		
-		// Mathf.Cos and Mathf.Sin take radians, so 45 here is 45 radians, not degrees; the
+		// Leaves at 45 degrees, converted to the radians that Mathf.Cos and Mathf.Sin take; the
 		// horizontal part is also scaled by 0.7.
-		thisRigidBody.velocity = new Vector3(launchForce * .7f * Mathf.Cos(45f),launchForce * Mathf.Sin(45f),0f);
+		thisRigidBody.velocity = new Vector3(launchForce * .7f * Mathf.Cos(45f * Mathf.Deg2Rad),launchForce * Mathf.Sin(45f * Mathf.Deg2Rad),0f);
 	}
 	
 	public void DisableItem () {

@@ -164,8 +164,8 @@ public class ItemLauncher : MonoBehaviour {
 			// the defaults, 4.5 becomes 4.3.
 			spawnRate -= increaseSpawnRate;
 		}else{
-			// Once every prefab is unlocked, this runs just once after 20 s; IncreaseSpawnRate
-			// does not schedule itself again.
+			// Once every prefab is unlocked, IncreaseSpawnRate runs every 20 s while it still
+			// speeds up the launches.
 			TimerManager.StartTimer(20f, IncreaseSpawnRate);
 		}
 	}
@@ -173,6 +173,7 @@ public class ItemLauncher : MonoBehaviour {
 	void IncreaseSpawnRate(){
 		if(spawnRate > .5f){
 			spawnRate -= increaseSpawnRate;
+			TimerManager.StartTimer(20f, IncreaseSpawnRate);
 		}
 	}
 
