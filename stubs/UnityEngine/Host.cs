@@ -47,10 +47,9 @@ namespace UnityEngine {
 			}
 			Input.touches.Clear();
 			Input.keysDown.Clear();
-			if (pendingScene != null) {
-				Load(pendingScene);
-				pendingScene = null;
-			}
+			var scene = pendingScene;
+			pendingScene = null;
+			if (scene != null) Load(scene);
 		}
 
 		static void Load(string scene) {
