@@ -61,9 +61,8 @@ namespace UnityEngine {
 
 		internal static void Quit() {
 			foreach (var gameObject in objects.ToList()) {
-				gameObject.SetActive(false);
+				Object.Destroy(gameObject);
 			}
-			objects.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			pendingScene = null;
