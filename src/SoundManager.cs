@@ -102,10 +102,10 @@ public class SoundManager :MonoBehaviour {
 		}
 
 		m_audio_player[_audio.name].clip=null;
-		m_audio_player[_audio.name]=null;
+		m_audio_player.Remove(_audio.name);
 	}
 	public void StopAllMusicAndDestroy() {
-		for(int i=0;i<m_audio_player.Count;i++) {
+		for(int i=m_audio_player.Count-1;i>-1;i--) {
 			AudioSource anAS=m_audio_player[m_audio_player.Keys.ElementAt(i)].audio;
 			if(anAS.isPlaying==true) {
 				// Playing sources fade out over one second before destruction, while idle ones are

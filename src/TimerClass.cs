@@ -8,6 +8,7 @@ public class TimerClass {
 	private float timer=0.0f;
 	private float waitingTime=2.0f;
 	private bool isActive=false;
+	private bool isPaused=false;
 	
 	private int timerID=-1;
 	private int objectID=-1; //IF YOU ARE USING MORE THAN ONE OBJECT WITH THIS CLASS, neded to know whick object this timer belongs to
@@ -60,14 +61,7 @@ public class TimerClass {
 	
 	public void PauseTimer(bool thePause)
 	{
-		if(isActive==!thePause)
-		{
-			isActive=thePause;
-		}
-		else
-		{
-			isActive=!thePause;
-		}
+		isPaused=thePause;
 	}
 	
 	public void StartStopTimer(float waitValue, bool theValue, int theID, int theObjectID)
@@ -77,6 +71,7 @@ public class TimerClass {
 		timerID=theID;
 		timer=0.0f;
 		isActive=theValue;
+		isPaused=false;
 	}
 
 	
@@ -84,7 +79,7 @@ public class TimerClass {
 	{
 		
 		
-		if(isActive==true)
+		if(isActive==true && isPaused==false)
 		{
 			timer+=Time.deltaTime;
 			if(timer>=waitingTime)

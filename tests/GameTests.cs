@@ -270,11 +270,16 @@ public class GameTests : IDisposable {
 		Do("wait 0.6");
 		Assert.Equal(0.5f, music.volume);
 		sounds.StopAllMusicAndDestroy();
-		Assert.Null(Source("soundRicochet"));
+		Assert.Equal(new[] { "Audio2D_soundBackgroundTheme" }, Host.objects.Select(o => o.name).Where(n => n.StartsWith("Audio2D_")));
 		Do("wait 0.5");
 		Assert.InRange(music.volume, 0.2f, 0.3f);
 		Do("wait 0.6");
 		Assert.Null(Source("soundBackgroundTheme"));
+		sounds.StopAllMusicAndDestroy();
+		sounds.LoadSound(loader.soundRicochet, 0.7f, false);
+		sounds.soundsActive = true;
+		sounds.PlaySound(loader.soundRicochet);
+		Assert.Contains("sound soundRicochet", Said());
 	}
 
 	[Fact]

@@ -18,7 +18,7 @@ public class TimerTests : IDisposable {
 	}
 
 	[Fact]
-	public void StartedTimerFiresOnceAfterItsTimeAndAFullPoolRefuses() {
+	public void StartedTimerFiresOnceEvenAcrossAPauseAndAFullPoolRefuses() {
 		int fired = 0;
 		TimerManager.AddTimer();
 		Assert.True(TimerManager.StartTimer(0.5f, () => fired++));
@@ -27,6 +27,11 @@ public class TimerTests : IDisposable {
 		Assert.Equal(0, fired);
 		Frames(1);
 		Assert.Equal(1, fired);
+		Frames(60);
+		Assert.Equal(1, fired);
+		TimerManager.PauseAllTimers(true);
+		Frames(60);
+		TimerManager.PauseAllTimers(false);
 		Frames(60);
 		Assert.Equal(1, fired);
 	}
