@@ -248,7 +248,7 @@ public class GameUIManager : MonoBehaviour {
 		More();
 		// _score has already been counted by UpdateScore, so the shown value equals the points
 		// scored.
-		scoreGameOverText.text = string.Empty + _score.ToString();
+		scoreGameOverText.text = _score.ToString();
 		scoreGameOverText.Commit();
 		
 		gameoverScreen.SetActive(true);
@@ -284,7 +284,7 @@ public class GameUIManager : MonoBehaviour {
 	
 	void UpdateScore(){
 		_score += 1;
-		scoreText.text = string.Empty + _score.ToString();
+		scoreText.text = _score.ToString();
 		scoreText.Commit();
 	}
 	
