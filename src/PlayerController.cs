@@ -15,7 +15,7 @@ public class PlayerController : MonoBehaviour {
 	
 	private GameObject _thisGO;
 	private Rigidbody _thisRigidBody;
-	private Camera mainCameraGO;
+	private Camera mainCamera;
 	private BoxCollider colliderPlayer;
 	
 	private Vector3 initPosition = Vector3.zero;
@@ -29,7 +29,7 @@ public class PlayerController : MonoBehaviour {
 	
 	void Start () {
 		gameisPaused = true;
-		mainCameraGO = tk2dCamera.inst.mainCamera;
+		mainCamera = tk2dCamera.inst.mainCamera;
 		initPosition = _thisGO.transform.position;
 	}
 	
@@ -43,7 +43,7 @@ public class PlayerController : MonoBehaviour {
 		// Only single-finger input is used; a second finger stops all dragging until it lifts.
 		if(Input.touchCount > 0 && Input.touchCount < 2){
 			if(Input.GetTouch(0).phase == TouchPhase.Began){
-				_ray = mainCameraGO.ScreenPointToRay(Input.GetTouch(0).position);
+				_ray = mainCamera.ScreenPointToRay(Input.GetTouch(0).position);
 				if(colliderPlayer.Raycast (_ray,out _hit,100000000.0f) ){
 					// Selects the player only when no other collider lies in front of it along the
 					// touch ray.
