@@ -73,7 +73,7 @@ public class SoundManager :MonoBehaviour {
 		// Clips are matched by name, so a second clip with the same name reuses the first source
 		// and keeps its volume and loop setting.
 		if(!m_audio_player.ContainsKey(clip.name)) {
-			AudioSource source = new AudioSource();
+			AudioSource source;
 
 			GameObject audioPlayer=new GameObject(string.Format("Audio2D_{0}", clip.name));
 			audioPlayer.transform.position=Vector3.zero;
